@@ -36,12 +36,12 @@ namespace SignInService
                 }
                 Uri uri = new Uri(new Uri("http://127.0.0.1/"), strRequest[1]);
                 var query = HttpUtility.ParseQueryString(uri.Query);
-                string strStatus = "200 OK";
-                string strBody = strAccounts.Contains(query["username"] + ":" + query["password"]) ? "success" : "failed";
-                if (strRequest[0] != "GET" || !uri.AbsolutePath.EndsWith("/login2/"))
+                string strStatus = "404 Not Found";
+                string strBody = "not found";
+                if (strRequest[0] == "GET" && uri.AbsolutePath.EndsWith("/login2/"))
                 {
-                    strStatus = "404 Not Found";
-                    strBody = "not found";
+                    strStatus = "200 OK";
+                    strBody = strAccounts.Contains(query["username"] + ":" + query["password"]) ? "success" : "failed";
                 }
                 StreamWriter writer = new StreamWriter(stream);
                 writer.Write("HTTP/1.1 " + strStatus + "\r\nContent-Type: text/plain\r\nContent-Length: " + strBody.Length + "\r\nConnection: close\r\n\r\n" + strBody);

@@ -53,7 +53,8 @@ namespace Plugin
         // "NAME VALUE" sets a slider, text box or password box; a button's name or Content clicks it
         internal void Type(string strLine)
         {
-            string[] strParts = strLine.Trim().Split(' ', 2);
+            strLine = strLine.Trim();
+            string[] strParts = strLine.Split(' ', 2);
             string strValue = strParts.Length > 1 ? strParts[1] : "";
             object target = Top.FindName(strParts[0]);
             if (target is Slider slider && double.TryParse(strValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double dValue))
@@ -70,7 +71,7 @@ namespace Plugin
             }
             else
             {
-                Button button = target as Button ?? Top.Elements.OfType<Button>().FirstOrDefault(b => Equals(b.Content, strLine.Trim()));
+                Button button = target as Button ?? Top.Elements.OfType<Button>().FirstOrDefault(b => Equals(b.Content, strLine));
                 if (button == null)
                 {
                     Console.WriteLine("? type NAME VALUE, or a button");
