@@ -6,6 +6,7 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.IO.IsolatedStorage;
 using System.IO;
+using System.Security.Cryptography;
 
 namespace TextGif
 {
@@ -49,7 +50,7 @@ namespace TextGif
         {
             if (e.Error == null)
             {
-                StreamReader reader = new StreamReader(e.Result);
+                using StreamReader reader = new StreamReader(e.Result);
                 string strResult = reader.ReadToEnd();
                 if (strResult == "success")
                 {
@@ -69,13 +70,15 @@ namespace TextGif
                     using (IsolatedStorageFile isolatedStorage = IsolatedStorageFile.GetUserStoreForApplication())
                     {
 
-                        using (IsolatedStorageFileStream fileStream = new IsolatedStorageFileStream("Data.txt", FileMode.OpenOrCreate, isolatedStorage))
+                        using (IsolatedStorageFileStream fileStream = new IsolatedStorageFileStream("Data.txt", FileMode.Create, isolatedStorage))
                         {
                             using (StreamWriter writer = new StreamWriter(fileStream))
                             {
 
-                                // Save username/ password in content of file 
-                                string strSaveUsernamePassword = "UserName:" + strUser + ";Password:" + strUserPassword + ";";
+                                // Save username and a salted hash of the password, never the password itself
+                                byte[] salt = RandomNumberGenerator.GetBytes(16);
+                                byte[] hash = Rfc2898DeriveBytes.Pbkdf2(strUserPassword, salt, 600000, HashAlgorithmName.SHA256, 32);
+                                string strSaveUsernamePassword = "UserName:" + strUser + ";Password:" + Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(hash) + ";";
 
                                 writer.WriteLine(strSaveUsernamePassword);
                                 writer.Close();
@@ -99,6 +102,11 @@ namespace TextGif
 
                     this.DialogResult = false;
                 }
+            }
+            else
+            {
+                // service unreachable: say so, the login stays open to try again
+                MessageBox.Show((Application.Current as App).strbinding.strError);
             }
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Threading;
 using System.Windows;
 using Plugin;
@@ -72,7 +73,11 @@ namespace TextGif.Tests
             Assert.Equal(_app.strbinding.strLoginSuccess + Environment.NewLine, _output.ToString());
             Assert.IsType<ColorDialog>(_host.Top);
             using StreamReader reader = new StreamReader(store.OpenFile("Data.txt", FileMode.Open));
-            Assert.Equal("UserName:anna;Password:secret;", reader.ReadLine());
+            // UserName:anna;Password:salt:hash; the password itself is not kept
+            string[] astrSaved = reader.ReadLine().Split(';', ':');
+            Assert.Equal(new[] { "UserName", "anna", "Password" }, astrSaved[..3]);
+            Assert.Equal(Convert.FromBase64String(astrSaved[4]), Rfc2898DeriveBytes.Pbkdf2("secret", Convert.FromBase64String(astrSaved[3]), 600000, HashAlgorithmName.SHA256, 32));
+            Assert.Equal("", astrSaved[5]);
         }
 
         [Fact]
