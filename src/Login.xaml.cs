@@ -28,17 +28,12 @@ namespace TextGif
         // has result connection with http get
         private bool _bIsConnectHttp;
 
-        private EventArgs e2 = new EventArgs();
         public string strValue = "";
 
         public void Connect(string strUserName, string strUserPassword)
         {
-            string strUser = strUserName;
-            string strPass = strUserPassword;
-
-
             // Specify connection arguments
-            string arg = string.Format("?username={0}&password={1}", Uri.EscapeDataString(strUser), Uri.EscapeDataString(strPass));
+            string arg = string.Format("?username={0}&password={1}", Uri.EscapeDataString(strUserName), Uri.EscapeDataString(strUserPassword));
             string url = "http://www.photo-gallery.example/social-galleries/index.php/login2/" + arg;
 
             WebClient client = new WebClient();
@@ -64,7 +59,7 @@ namespace TextGif
                     strValue = "Login Successful, You may click save \nbutton to save your photo.";
 
                     (Application.Current as App)._AppMessageContent = (Application.Current as App).strbinding.strLoginSuccess;
-                    MessageBoxChange(this, e2);
+                    MessageBoxChange(this, EventArgs.Empty);
 
 
                     using (IsolatedStorageFile isolatedStorage = IsolatedStorageFile.GetUserStoreForApplication())
@@ -98,7 +93,7 @@ namespace TextGif
 
                     strValue = "Username and/or password is wrong.\nmake sure you received your email \nand activate your account.";
                     (Application.Current as App)._AppMessageContent = (Application.Current as App).strbinding.strLoginFailed;
-                    MessageBoxChange(this, e2);
+                    MessageBoxChange(this, EventArgs.Empty);
 
                     this.DialogResult = false;
                 }
