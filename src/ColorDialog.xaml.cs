@@ -77,15 +77,15 @@ namespace TextGif
         {
             if (stackPanel1 != null)
             {
-                if ((Slider)sender == slider1)
+                if (sender == slider1)
                 {
                     R = Convert.ToByte(slider1.Value);
                 }
-                else if ((Slider)sender == slider2)
+                else if (sender == slider2)
                 {
                     G = Convert.ToByte(slider2.Value);
                 }
-                else if ((Slider)sender == slider3)
+                else if (sender == slider3)
                 {
                     B = Convert.ToByte(slider3.Value);
                 }
